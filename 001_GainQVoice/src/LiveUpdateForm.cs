@@ -299,10 +299,14 @@ namespace Gain.QVoice
                         PropagationFlags.None,
                         AccessControlType.Allow);
 
+                    var hasAccessControl = Environment.OSVersion.Platform == PlatformID.Win32NT;
                     var directoryInfo = new DirectoryInfo(filePath);
-                    var directorySecurity = directoryInfo.GetAccessControl();
-                    directorySecurity.AddAccessRule(fileSystemAccessRules);
-                    directoryInfo.SetAccessControl(directorySecurity);
+                    if (hasAccessControl)
+                    {
+                        var directorySecurity = directoryInfo.GetAccessControl();
+                        directorySecurity.AddAccessRule(fileSystemAccessRules);
+                        directoryInfo.SetAccessControl(directorySecurity);
+                    }
 
                     if (Directory.Exists(workingPath))
                     {
@@ -311,9 +315,12 @@ namespace Gain.QVoice
                     Directory.Move(filePath, workingPath);
 
                     directoryInfo = new DirectoryInfo(workingPath);
-                    directorySecurity = directoryInfo.GetAccessControl();
-                    directorySecurity.AddAccessRule(fileSystemAccessRules);
-                    directoryInfo.SetAccessControl(directorySecurity);
+                    if (hasAccessControl)
+                    {
+                        var directorySecurity = directoryInfo.GetAccessControl();
+                        directorySecurity.AddAccessRule(fileSystemAccessRules);
+                        directoryInfo.SetAccessControl(directorySecurity);
+                    }
                 }
 
                 if (Directory.Exists(updatePath))
@@ -385,6 +392,7 @@ namespace Gain.QVoice
                 this._webClient.DownloadProgressChanged += this._DownloadProgressChanged;
                 this._webClient.DownloadFileCompleted += this._DownloadFileCompleted;
                 var fileName = Application.CommonAppDataPath.Replace(Application.ProductVersion, @"temp\");
+                Directory.CreateDirectory(fileName);
                 fileName += this._remoteUrl.Substring(this._remoteUrl.LastIndexOf('/') + 1);
 
                 this._webClient.DownloadFileAsync(new Uri(this._remoteUrl), fileName);

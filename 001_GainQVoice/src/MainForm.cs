@@ -375,8 +375,8 @@ namespace Gain.QVoice
             // hides. The main form stays hidden and the app lives in the notify icon.
             Application.DoEvents();
 
-            // フォームを非表示にします。
-            Hide();
+            // 表示が終わった後で、フォームを非表示にします。
+            BeginInvoke(new MethodInvoker(Hide));
         }
 
         /// <summary>

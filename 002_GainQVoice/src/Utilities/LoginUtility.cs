@@ -34,7 +34,7 @@ namespace Gain.QVoice.Utilities
 
 				b1 = ct.TransformFinalBlock(b1, 0, b1.Length);
 
-				return Encoding.ASCII.GetString(b1).Split(',');
+				return Encoding.ASCII.GetString(b1).TrimEnd('\0').Split(',');
 			}
 			return null;
 		}
