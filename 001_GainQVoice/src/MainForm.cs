@@ -61,9 +61,11 @@ namespace Gain.QVoice
         protected override void Dispose(bool disposing)
         {
             // components owns the notify icon, the context menu and the timer, so disposing it
-            // removes the tray icon and stops the timer.
+            // removes the tray icon and stops the timer. Under Mono the notify icon does not join
+            // components, so it is disposed here itself; else its finalizer hangs the exit.
             if (disposing && (components != null))
             {
+                _notifyIcon.Dispose();
                 components.Dispose();
             }
             base.Dispose(disposing);
