@@ -69,17 +69,27 @@ namespace Gain.QVoice.Tests
 
 		//-------------------------------------------------------------------------------
 		[Fact]
-		public void MemberServicesAnswerFromTheMembersData()
+		public void LoginRetryKnowsTheMember()
 		{
 			LoginRetryService retry = new LoginRetryService("M0001");
 			retry.DoGet();
 			Assert.True(retry.IsSuccess);
+		}
 
+		//-------------------------------------------------------------------------------
+		[Fact]
+		public void UserInfoGivesNameAndPoints()
+		{
 			UserInfoService user = new UserInfoService("M0001");
 			user.DoGet();
 			Assert.Equal("山田 太郎", user.Name);
 			Assert.Equal("1200", user.Point);
+		}
 
+		//-------------------------------------------------------------------------------
+		[Fact]
+		public void SurveyListGivesEverySurveyWithItsType()
+		{
 			SurveyListService list = new SurveyListService("M0001");
 			list.DoGet();
 			Hashtable[] surveys = list.SurveyList;
@@ -89,11 +99,21 @@ namespace Gain.QVoice.Tests
 			Assert.Equal("50", surveys[0]["point"]);
 			Assert.Equal("回答済み", surveys[2]["status"]);
 			Assert.Equal("survey/101", surveys[0]["url"]);
+		}
 
+		//-------------------------------------------------------------------------------
+		[Fact]
+		public void SurveyNoticeStatusGivesTheNewSurveysOnly()
+		{
 			SurveyNoticeStatusService notices = new SurveyNoticeStatusService("M0001");
 			notices.DoGet();
 			Assert.Equal(new[] { "お弁当に関するアンケート", "休日の過ごし方アンケート" }, notices.SurveyList.Select(s => (string)s["name"]));
+		}
 
+		//-------------------------------------------------------------------------------
+		[Fact]
+		public void SurveyStatusGivesTheStatusOfOneSurvey()
+		{
 			SurveyStatusService status = new SurveyStatusService("M0001", "103");
 			status.DoGet();
 			Assert.Equal("回答済み", status.Status);
