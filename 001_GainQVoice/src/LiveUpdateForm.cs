@@ -223,7 +223,12 @@ namespace Gain.QVoice
         /// <param name="e">イベントデータを含む AsyncCompletedEventArgs。</param>
         private void _DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
-            if (!e.Cancelled)
+            this._webClient.Dispose();
+            if (!e.Cancelled && e.Error != null)
+            {
+                this._OnUpdateFailed();
+            }
+            else if (!e.Cancelled)
             {
                 this._buttonCancel.Enabled = false;
                 this._labelDownloadStatus.Visible = false;
@@ -274,6 +279,7 @@ namespace Gain.QVoice
             var workingPath = commonAppDataPath + this._localPath;
             var backupPath = updatePath + "_backup";
             var fileName = tempPath + this._remoteUrl.Substring(this._remoteUrl.LastIndexOf('/') + 1);
+            var delegater = new UpdateCompletedDelegate(this._OnUpdateCompleted);
 
             try
             {
@@ -341,9 +347,9 @@ namespace Gain.QVoice
                     }
                     Directory.Move(backupPath, workingPath);
                 }
+                delegater = this._OnUpdateFailed;
             }
 
-            var delegater = new UpdateCompletedDelegate(this._OnUpdateCompleted);
             this.Invoke(delegater);
         }
 
@@ -397,7 +403,10 @@ namespace Gain.QVoice
 
                 this._webClient.DownloadFileAsync(new Uri(this._remoteUrl), fileName);
             }
-            catch { }
+            catch
+            {
+                this._OnUpdateFailed();
+            }
         }
 
         /// <summary>
@@ -411,6 +420,16 @@ namespace Gain.QVoice
             this._buttonOk.Visible = true;
             this._progressBar.Enabled = false;
             this._progressBar.Visible = false;
+        }
+
+        /// <summary>
+        /// 更新処理が失敗したとき呼び出されます。
+        /// </summary>
+        private void _OnUpdateFailed()
+        {
+            this._OnUpdateCompleted();
+            this._labelDownloadStatus.Visible = false;
+            this._labelMessage.Text = GetProperty("Gain.QVoice.LiveUpdateForm.Message.7");
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using PropertyManager = Gain.QVoice.Utilities.PropertyManager;
@@ -42,6 +43,20 @@ namespace Gain.QVoice.Tests
 			string[] lines = File.ReadAllLines(BrowserLog);
 			File.Delete(BrowserLog);
 			return lines;
+		}
+
+		private static string Update(string remoteUrl)
+		{
+			using (LiveUpdateForm form = new LiveUpdateForm())
+			{
+				form.CheckUpdate();
+				if (remoteUrl != null)
+					typeof(LiveUpdateForm).GetField("_remoteUrl", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, remoteUrl);
+				form.Show();
+				Call(form, "_OnClickButtonUpdate", form, EventArgs.Empty);
+				PumpUntil(() => Get<Button>(form, "_buttonOk").Visible);
+				return Get<Label>(form, "_labelMessage").Text;
+			}
 		}
 
 		private static List<string> Ticker(WidgetForm widget)
@@ -234,12 +249,8 @@ namespace Gain.QVoice.Tests
 				form.CheckUpdate();
 				Assert.True(form.IsUpdateAvailable);
 				Assert.Equal("最新のバージョン: 1.0.1", Get<Label>(form, "_labelLatestVersion").Text);
-				form.Show();
-				Call(form, "_OnClickButtonUpdate", form, EventArgs.Empty);
-				PumpUntil(() => Get<Button>(form, "_buttonOk").Visible);
-
-				Assert.Equal(PropertyManager.GetProperty("Gain.QVoice.LiveUpdateForm.Message.6"), Get<Label>(form, "_labelMessage").Text);
 			}
+			Assert.Equal(PropertyManager.GetProperty("Gain.QVoice.LiveUpdateForm.Message.6"), Update(null));
 			Assert.True(File.Exists(DataPath + "plugins/readme.txt"));
 			XmlDocument dom = new XmlDocument();
 			dom.Load(ResourceManager.GetResourceDirectory() + "Properties.xml");
@@ -251,6 +262,27 @@ namespace Gain.QVoice.Tests
 				Assert.False(form.IsUpdateAvailable);
 				Assert.Equal(PropertyManager.GetProperty("Gain.QVoice.LiveUpdateForm.Message.3"), Get<Label>(form, "_labelMessage").Text);
 			}
+		}
+
+		//-------------------------------------------------------------------------------
+		[Fact]
+		public void LiveUpdateSaysWhenTheDownloadOrTheInstallFails()
+		{
+			string failed = PropertyManager.GetProperty("Gain.QVoice.LiveUpdateForm.Message.7");
+			PropertyManager.SetProperty("Gain.QVoice.Application.Version", "1.0.0");
+			foreach (string dir in new[] { "temp", "plugins" })
+			{
+				if (Directory.Exists(DataPath + dir))
+					Directory.Delete(DataPath + dir, true);
+			}
+
+			Assert.Equal(failed, Update("http://127.0.0.1:18081/update/Missing.zip"));
+			Assert.False(Directory.Exists(DataPath + "temp/update"));
+
+			File.WriteAllText(DataPath + "plugins", string.Empty);
+			Assert.Equal(failed, Update(null));
+			File.Delete(DataPath + "plugins");
+			Assert.Equal("1.0.0", PropertyManager.GetProperty("Gain.QVoice.Application.Version"));
 		}
 	}
 }

@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Text;
+using System.Threading;
 
 using Gain.QVoice.Utilities;
 using Gain.QVoice.Web;
@@ -55,6 +57,51 @@ namespace Gain.QVoice.Tests
 
 			Assert.Equal(HanakoLid, LoginUtility.GetLid());
 			Assert.Equal("M0002", LoginUtility.GetMid());
+		}
+
+		//-------------------------------------------------------------------------------
+		[Fact]
+		public void LoginInstallsOnceAndGivesUpWhenTheServerStillAnswersEM005()
+		{
+			// A server that records no install: it answers EM005 to the first three logins.
+			int logins = 0;
+			HttpListener server = new HttpListener();
+			server.Prefixes.Add("http://127.0.0.1:18082/");
+			server.Start();
+			new Thread(() =>
+			{
+				try
+				{
+					while (true)
+					{
+						HttpListenerContext context = server.GetContext();
+						bool success = context.Request.Url.AbsolutePath != "/npLogin.php" || ++logins > 3;
+						byte[] body = Encoding.UTF8.GetBytes("<results><result>" + (success ? "true" : "false") +
+							"</result><errormsg>" + (success ? "" : "EM005") + "</errormsg><mid>M0001</mid></results>");
+						context.Response.OutputStream.Write(body, 0, body.Length);
+						context.Response.Close();
+					}
+				}
+				catch (Exception)
+				{
+				}
+			}) { IsBackground = true }.Start();
+			FieldInfo remoteHost = typeof(BaseService).GetField("RemoteHost", BindingFlags.Static | BindingFlags.NonPublic);
+			object host = remoteHost.GetValue(null);
+			remoteHost.SetValue(null, "http://127.0.0.1:18082/");
+			try
+			{
+				LoginUtility.SetLoginInfo(null, null);
+				Exception ex = Assert.Throws<Exception>(() => LoginUtility.Login("taro@example.com", "pass1234"));
+				Assert.Equal("false: EM005", ex.Message);
+				Assert.Equal(2, logins);
+				Assert.False(LoginUtility.IsLoggedIn());
+			}
+			finally
+			{
+				remoteHost.SetValue(null, host);
+				server.Stop();
+			}
 		}
 
 		//-------------------------------------------------------------------------------

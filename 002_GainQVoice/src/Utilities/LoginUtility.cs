@@ -112,7 +112,7 @@ namespace Gain.QVoice.Utilities
 		}
 
 		//-------------------------------------------------------------------------------
-		public static void Login(string emailAddress, string password)
+		public static void Login(string emailAddress, string password, bool install = true)
 		{
 			string lid = Encrypt(emailAddress, password);
 			LoginService s = new LoginService(lid);
@@ -123,11 +123,11 @@ namespace Gain.QVoice.Utilities
 				SetLid(s.Lid);
 				SetMid(s.Mid);
 			}
-			else if ("EM005".Equals(s.ErrorMessage))
+			else if (install && "EM005".Equals(s.ErrorMessage))
 			{
 				InstallService s1 = new InstallService(lid);
 				s1.DoGet();
-				Login(emailAddress, password);
+				Login(emailAddress, password, false);
 			}
 			else
 			{

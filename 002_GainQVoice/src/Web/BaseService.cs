@@ -147,12 +147,14 @@ namespace Gain.QVoice.Web
 			request.Method = "GET";
 			request.Timeout = _timeout * 1000;
 
-			HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-
-			Stream stream = response.GetResponseStream();
-			StreamReader reader = new StreamReader(stream, _encoding);
-			string data = reader.ReadToEnd();
-			reader.Close();
+			string data;
+			using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+			{
+				Stream stream = response.GetResponseStream();
+				StreamReader reader = new StreamReader(stream, _encoding);
+				data = reader.ReadToEnd();
+				reader.Close();
+			}
 
 			if (!string.IsNullOrEmpty(data))
 			{
@@ -177,15 +179,19 @@ namespace Gain.QVoice.Web
 			request.Timeout = _timeout * 1000;
 
 			Stream stream = request.GetRequestStream();
-			stream.Write(buffer, 0, buffer.Length);
-			stream.Close();
+			using (stream)
+			{
+				stream.Write(buffer, 0, buffer.Length);
+			}
 
-			HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-
-			stream = response.GetResponseStream();
-			StreamReader reader = new StreamReader(stream, _encoding);
-			string data = reader.ReadToEnd();
-			reader.Close();
+			string data;
+			using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+			{
+				stream = response.GetResponseStream();
+				StreamReader reader = new StreamReader(stream, _encoding);
+				data = reader.ReadToEnd();
+				reader.Close();
+			}
 
 			if (!string.IsNullOrEmpty(data))
 			{
