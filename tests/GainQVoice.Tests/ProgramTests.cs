@@ -280,8 +280,9 @@ namespace Gain.QVoice.Tests
 			Assert.False(Directory.Exists(DataPath + "temp/update"));
 
 			File.WriteAllText(DataPath + "plugins", string.Empty);
-			Assert.Equal(failed, Update(null));
+			string message = Update(null);
 			File.Delete(DataPath + "plugins");
+			Assert.Equal(failed, message);
 			Assert.Equal("1.0.0", PropertyManager.GetProperty("Gain.QVoice.Application.Version"));
 		}
 	}
