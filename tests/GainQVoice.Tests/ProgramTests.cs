@@ -45,6 +45,16 @@ namespace Gain.QVoice.Tests
 			return lines;
 		}
 
+		private static void UndoUpdates()
+		{
+			PropertyManager.SetProperty("Gain.QVoice.Application.Version", "1.0.0");
+			foreach (string dir in new[] { "temp", "plugins" })
+			{
+				if (Directory.Exists(DataPath + dir))
+					Directory.Delete(DataPath + dir, true);
+			}
+		}
+
 		private static string Update(string remoteUrl)
 		{
 			using (LiveUpdateForm form = new LiveUpdateForm())
@@ -237,12 +247,7 @@ namespace Gain.QVoice.Tests
 		[Fact]
 		public void LiveUpdateInstallsThePackageAndWritesTheVersion()
 		{
-			PropertyManager.SetProperty("Gain.QVoice.Application.Version", "1.0.0");
-			foreach (string dir in new[] { "temp", "plugins" })
-			{
-				if (Directory.Exists(DataPath + dir))
-					Directory.Delete(DataPath + dir, true);
-			}
+			UndoUpdates();
 
 			using (LiveUpdateForm form = new LiveUpdateForm())
 			{
@@ -269,12 +274,7 @@ namespace Gain.QVoice.Tests
 		public void LiveUpdateSaysWhenTheDownloadOrTheInstallFails()
 		{
 			string failed = PropertyManager.GetProperty("Gain.QVoice.LiveUpdateForm.Message.7");
-			PropertyManager.SetProperty("Gain.QVoice.Application.Version", "1.0.0");
-			foreach (string dir in new[] { "temp", "plugins" })
-			{
-				if (Directory.Exists(DataPath + dir))
-					Directory.Delete(DataPath + dir, true);
-			}
+			UndoUpdates();
 
 			Assert.Equal(failed, Update("http://127.0.0.1:18081/update/Missing.zip"));
 			Assert.False(Directory.Exists(DataPath + "temp/update"));
